@@ -30,10 +30,18 @@ namespace Plgn_sqlite_Object.Work.Helper
                 return false;
             }
 
-            // The connection is opened before it is stored, so an opening failure throws and
-            // leaves no entry behind.
+            // The connection is opened before it is stored, so an opening failure disposes it,
+            // throws and leaves no entry behind.
             var con = new SQLiteConnection(connection_string);
-            await con.OpenAsync();
+            try
+            {
+                await con.OpenAsync();
+            }
+            catch
+            {
+                con.Dispose();
+                throw;
+            }
 
             _connectionDict[alias] = con;
             return true;
