@@ -93,28 +93,28 @@ namespace Plgn_sqlite_Object
                     // Task.Run with an async lambda unwraps to Task<bool>, so ContinueWith sees
                     // the finished connect result; a faulted task rethrows from x.Result as an
                     // AggregateException.
-                    return await Task.Run(new Func<Task<bool>>(async () =>
+                    return await Task.Run(async () =>
                     {
                         return await Plgn_sqlite.connect(
                             StringObjectConverter.convert_from_string<string>(args["alias"]),
                             StringObjectConverter.convert_from_string<string>(args["connection_string"]));
-                    })).ContinueWith(x =>
+                    }).ContinueWith(x =>
                     {
                         return StringObjectConverter.convert_to_string(x.Result);
                     });
                 case "disconnect":
                     // disconnect is synchronous; the async lambda only wraps its bool so it fits
                     // the same Task pattern as the other commands.
-                    return await Task.Run(new Func<Task<bool>>(async () =>
+                    return await Task.Run(async () =>
                     {
                         return Plgn_sqlite.disconnect(
                             StringObjectConverter.convert_from_string<string>(args["alias"]));
-                    })).ContinueWith(x =>
+                    }).ContinueWith(x =>
                     {
                         return StringObjectConverter.convert_to_string(x.Result);
                     });
                 case "create_database":
-                    return await Task.Run(new Func<Task<bool>>(async () =>
+                    return await Task.Run(async () =>
                     {
                         // The literals "null", "null!", "NULL" and "None" are treated as no path;
                         // otherwise the path is resolved against the script folder using the
@@ -126,37 +126,37 @@ namespace Plgn_sqlite_Object
                                 typeof(Plgn_sqlite).GetMethod("create_database").GetParameters().First(x => x.Name.Equals("path")).GetCustomAttribute<XHEPluginsCommon.Attributes.FilePathAttribute>()
                             ))
                         );
-                    })).ContinueWith(x =>
+                    }).ContinueWith(x =>
                     {
                         return StringObjectConverter.convert_to_string(x.Result);
                     });
                 case "execute_query":
-                    return await Task.Run(new Func<Task<string>>(async () =>
+                    return await Task.Run(async () =>
                     {
                         return await Plgn_sqlite.execute_query(
                             StringObjectConverter.convert_from_string<string>(args["alias"]),
                             StringObjectConverter.convert_from_string<string>(args["query"]));
-                    })).ContinueWith(x =>
+                    }).ContinueWith(x =>
                     {
                         return StringObjectConverter.convert_to_string(x.Result);
                     });
                 case "execute_scalar":
-                    return await Task.Run(new Func<Task<object>>(async () =>
+                    return await Task.Run(async () =>
                     {
                         return await Plgn_sqlite.execute_scalar(
                             StringObjectConverter.convert_from_string<string>(args["alias"]),
                             StringObjectConverter.convert_from_string<string>(args["query"]));
-                    })).ContinueWith(x =>
+                    }).ContinueWith(x =>
                     {
                         return StringObjectConverter.convert_to_string(x.Result);
                     });
                 case "execute_non_query":
-                    return await Task.Run(new Func<Task<int>>(async () =>
+                    return await Task.Run(async () =>
                     {
                         return await Plgn_sqlite.execute_non_query(
                             StringObjectConverter.convert_from_string<string>(args["alias"]),
                             StringObjectConverter.convert_from_string<string>(args["query"]));
-                    })).ContinueWith(x =>
+                    }).ContinueWith(x =>
                     {
                         return StringObjectConverter.convert_to_string(x.Result);
                     });
