@@ -41,8 +41,8 @@ namespace XHEActivity.Plgn.SqlitePlugin.DatabasesCategory
 
         protected override Task<int> Execute(CodeActivityContext context)
         {
-            // The task resolves to -1 when the alias is unknown; a real count from the statement
-            // is never negative only if the provider reports it so.
+            // The task resolves to -1 when the alias is unknown; the provider also reports -1 for
+            // a statement such as SELECT, so the two cannot be told apart.
             return Plgn_sqlite.execute_non_query(
                 Alias.Get(context),
                 Query.Get(context));
